@@ -84,6 +84,12 @@ public class HelpScreen : MonoBehaviour {
 		void Awake() {
 			Show();
 		}
+		void OnEnable() {
+			FingerGestures.OnSwipe += HandleOnSwipe;
+		}
+		void OnDisable() {
+			FingerGestures.OnSwipe -= HandleOnSwipe;
+		}
 	
 		/// <summary>
 		/// A left swipe advances and a right swipe goes back. The guards keep the index between 0

@@ -495,12 +495,12 @@ public class InAppTransactionEventArgs : EventArgs
   }
 }
 //////////////////////////////////////////////////////////////////
-public class PaymentStatusData
+public class InAppPaymentStatusData
 {
   private String _productIdentifier;
   private bool _paymentInProgress;
 
-  public PaymentStatusData()
+  public InAppPaymentStatusData()
   {
     _productIdentifier = String.Empty;
     _paymentInProgress = false;

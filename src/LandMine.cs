@@ -73,7 +73,7 @@ public class LandMine : RatTrap
 			// keeps growing.
 			other.GetComponent<Collider>().enabled = false;
 			
-			rat.DoDamage((int)DamageFactor, DamageType.LandMine);
+			rat.DoDamage((int)DamageFactor, DamageType.LandMine, 0);
 			rat.LandMineeData.Damage = true;
 		}
 

@@ -119,6 +119,7 @@ public class PauseScreen : MonoBehaviour {
 			if (e.Context == "Restart") {
 				_gameLevelManager.RestartSelected ();
 			}else if(e.Context == "Abort"){
+				_gameLevelManager.QuitSelected ();
 			}
 			break;
 		case DialogResult.Ok:

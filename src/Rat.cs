@@ -275,7 +275,7 @@ public class Rat : MonoBehaviour
     
     /// <summary>
     /// Called at the end of a hit reaction. Continues whatever _interruptedAction was saved in
-    /// React; when that is RunToFood or None, nothing is resumed here.
+    /// React; when that is None, nothing is resumed here.
     /// </summary>
     private void ReactionAnimationCompleted()
     {
@@ -646,7 +646,7 @@ public class Rat : MonoBehaviour
     
     /// <summary>
     /// Waits delay seconds after stopping the agent, then switches to the reaction state. Only
-    /// None, Grab, RunAway or Turn are saved as the action to resume.
+    /// None, RunToFood, Grab, RunAway or Turn are saved as the action to resume.
     /// </summary>
     IEnumerator React(RatState desiredState, float delay)
     {
@@ -660,6 +660,7 @@ public class Rat : MonoBehaviour
         if(this != null)
         {
             if(_currentState == RatState.None || 
+               _currentState == RatState.RunToFood ||
                _currentState == RatState.Grab ||
                _currentState == RatState.RunAway ||
                _currentState == RatState.Turn)

@@ -232,14 +232,18 @@ public class RatWaveManager : MonoBehaviour
 				}
 			}
 
-			// The next pattern waits at the loop above until SpawnNextWave sets WaveRunning.
-			// DestroyRat and ResumeWave call it only once no rats remain in the scene.
+			// The next pattern waits at the loop above until SpawnNextWave sets WaveRunning: at once
+			// when no rats remain, else DestroyRat or ResumeWave call it once the scene is empty.
 			waveStatus = WaveStatus.SinglePatternCoplected;
+			if (_numberOfRatsInScene == 0)
+				SpawnNextWave();
 		}
 		
-		// Completion itself is reported later, by DestroyRat or ResumeWave, once the scene is
-		// empty.
+		// Completion is reported at once when the scene is empty, else later by DestroyRat or
+		// ResumeWave.
 		waveStatus = WaveStatus.EntirePatternCoplected;
+		if (_numberOfRatsInScene == 0)
+			_gameLevelMgr.GameFinished ();
 	}
 
 	#endregion

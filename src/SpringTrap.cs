@@ -86,7 +86,7 @@ public class SpringTrap : RatTrap
 		PlayTrapAudioClip();
 
 		if (rat != null)
-			rat.DoDamage((int)DamageFactor, DamageType.SpringTrap);
+			rat.DoDamage((int)DamageFactor, DamageType.SpringTrap, 0);
 	}
 
 

@@ -1,0 +1,7 @@
+public enum AppStoreState
+{
+	Loading,
+	ReadyToBuy,
+	Buying,
+	Disabled
+}

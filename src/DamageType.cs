@@ -1,0 +1,11 @@
+public enum DamageType
+{
+	Tap,
+	Swipe,
+	SpringTrap,
+	GlueTrap,
+	LandMine,
+	FireCracker,
+	RMP,
+	MP3
+}

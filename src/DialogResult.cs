@@ -1,0 +1,7 @@
+public enum DialogResult
+{
+	Ok,
+	Cancel,
+	Yes,
+	No
+}

@@ -1,0 +1,13 @@
+public enum InAppPurchaseCallStatus
+{
+	NotStarted,
+	InProgress,
+	Success,
+	Failed,
+	TimedOut
+}
+
+public enum InAppPurchaseCallType
+{
+	GetAvailableInAppProducts
+}

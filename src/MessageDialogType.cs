@@ -1,0 +1,6 @@
+public enum MessageDialogType
+{
+	Ok,
+	OkCancel,
+	YesNo
+}

@@ -1,0 +1,7 @@
+public enum RatTrapType
+{
+	SpringTrap,
+	GlueTrap,
+	LandMine,
+	FireCracker
+}

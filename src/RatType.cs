@@ -1,0 +1,9 @@
+public enum RatType
+{
+	RegularRat,
+	PackRat,
+	SpeedyRat,
+	SoldierRat,
+	SmartyRat,
+	HoodRat
+}

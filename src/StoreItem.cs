@@ -1,0 +1,9 @@
+public enum StoreItem
+{
+	MP3,
+	Mine,
+	SpringTrap,
+	GlueTrap,
+	RMP,
+	Crackers
+}

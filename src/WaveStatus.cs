@@ -1,0 +1,7 @@
+public enum WaveStatus
+{
+	WaveRunning,
+	WavePaused,
+	SinglePatternCoplected,
+	EntirePatternCoplected
+}
