@@ -84,8 +84,9 @@ public static class Program
 			if (item.ItemStatus.Item == StoreItem.SpringTrap || item.ItemStatus.Item == StoreItem.RMP)
 			{
 				Player.Click(item.BuyButton);
-				Show("Buy " + item.ItemStatus.Item, message.Message.text + " Coins " + store.CurrencyCollected.text);
+				string said = message.Message.text;
 				Player.Click(message.Button1GameObject.transform);
+				Show("Buy " + item.ItemStatus.Item, said + " Coins " + store.CurrencyCollected.text);
 			}
 			Player.Click(store.NextButton);
 		}
@@ -107,13 +108,16 @@ public static class Program
 		Vector3 food = rat.Target.transform.position;
 		Vector3 toRat = rat.transform.position - food;
 		Player.Tap(food + toRat.normalized * Math.Min(1f, toRat.magnitude));
-		Engine.Advance(1.5f);
+		Engine.Advance(0.1f);
 		Show("Spring trap placed", Hud());
-		Engine.Advance(3f);
+		Engine.Advance(4f);
 		Show("A rat ran into it", Hud());
 	}
 
-	private static List<Rat> Rats()
+	/// <summary>
+	/// The rats on the table.
+	/// </summary>
+	public static List<Rat> Rats()
 	{
 		List<Rat> rats = new List<Rat>();
 		foreach (Transform child in RatWaveManager.Instance.transform)

@@ -1,5 +1,4 @@
-// Stand-in for the FingerGestures library: the host makes taps and swipes at screen points; the
-// selection is the object a ray from the main camera hits there.
+// Stand-in for the FingerGestures library: taps and swipes the host makes at screen points.
 using UnityEngine;
 
 public class TapGesture
@@ -27,6 +26,9 @@ public class SwipeRecognizer : MonoBehaviour
 	public bool SendToSelection;
 }
 
+/// <summary>
+/// The selection of a gesture is the object a ray from the main camera hits at its screen point.
+/// </summary>
 public static class FingerGestures
 {
 	public enum SwipeDirection { Right, Left, Up, Down }

@@ -1,8 +1,10 @@
-// Stand-in for the iTween library: moves along a path at a speed, fades and rotates over time, then
-// sends "oncomplete" to the object.
+// Stand-in for the iTween library: moves, fades and rotates objects over time.
 using System.Collections;
 using UnityEngine;
 
+/// <summary>
+/// Each tween sends "oncomplete" to its object when it is done.
+/// </summary>
 public class iTween : MonoBehaviour
 {
 	public enum EaseType { linear }

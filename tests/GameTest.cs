@@ -82,10 +82,7 @@ public abstract class GameTest : IDisposable
 
 	protected static List<Rat> Rats()
 	{
-		List<Rat> rats = new List<Rat>();
-		foreach (Transform child in RatWaveManager.Instance.transform)
-			rats.Add(child.GetComponent<Rat>());
-		return rats;
+		return Program.Rats();
 	}
 
 	/// <summary>

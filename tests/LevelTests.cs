@@ -91,7 +91,8 @@ public class LevelTests : GameTest
 	{
 		StartLevel();
 		GameLevelManager.Instance.RatGrabbedFood();
-		Find<DevTools>().FakeVictory();
+		Click("OpenTools");
+		Click("FakeVictory");
 		GameOver gameOver = GameOver.Instance;
 		Assert.Equal("7", gameOver.foodRemainingLabel.text);
 		Assert.Equal("0", gameOver.killCountLabel.text);
@@ -108,7 +109,8 @@ public class LevelTests : GameTest
 	public void TheGameOverScreenShowsALoss()
 	{
 		StartLevel();
-		Find<DevTools>().FakeLoose();
+		Click("OpenTools");
+		Click("FakeLoose");
 		GameOver gameOver = GameOver.Instance;
 		Run(1f);
 		Assert.Equal("You Lose!!", gameOver.levelCompleteLabel.text);
@@ -177,6 +179,22 @@ public class LevelTests : GameTest
 		Assert.False(PauseScreen.Instance.PauseMenuPanel.activeSelf);
 		Run(0.5f);
 		Assert.NotEqual(where, rat.transform.position);
+	}
+
+	[Fact]
+	public void WavesGoOnWhenTheLastRatsDiedDuringThePause()
+	{
+		StartLevel();
+		FirstRat();
+		Run(3.5f);
+		Click(HUD.Instance.RMPButton);
+		Run(5.5f);
+		Click(HUD.Instance.PauseButton.transform);
+		Run(2f);
+		Assert.Empty(Rats());
+		Click("Resume");
+		Run(1.5f);
+		Assert.NotEmpty(Rats());
 	}
 
 	[Fact]

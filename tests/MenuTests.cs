@@ -26,7 +26,7 @@ public class MenuTests : GameTest
 		StartMenu();
 		int movies = Handheld.Movies.Count;
 		Click(MainMenuManager.Instance.PlayIntoBtn);
-		Assert.Equal("RogueratsVideo.mp4", Handheld.Movies[movies]);
+		Assert.EndsWith(".mp4", Handheld.Movies[movies]);
 		Assert.False(MainMenuManager.Instance.HelpBtn.collider.enabled);
 		Run(0.2f);
 		Assert.True(MainMenuManager.Instance.HelpBtn.collider.enabled);

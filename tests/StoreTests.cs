@@ -1,11 +1,13 @@
 using System;
+using System.Reflection;
 using Android;
 using UnityEngine;
 using Xunit;
 
 public class StoreTests : GameTest
 {
-	private const string CoinPack = "com.obtevia.roguerats.coins.2K";
+	/// <summary>The coin pack's product identifier, as the store asks for it.</summary>
+	private static readonly string CoinPack = (string)typeof(Store).GetField("kAppStoreItemID", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
 	public StoreTests()
 	{

@@ -1,11 +1,12 @@
-// Stand-in for the app store's billing on the device: it answers unpaid. Answers go as messages to the
-// InAppPurchaseHelper object, as the device sends them; only a test's own call makes it answer products
-// or a paid transaction.
+// Stand-in for the app store's billing on the device: it answers unpaid, as messages to the InAppPurchaseHelper object.
 using System.Text.Json;
 using UnityEngine;
 
 namespace Android
 {
+	/// <summary>
+	/// Only a test's own call makes it answer products or a paid transaction.
+	/// </summary>
 	public class InAppBillingHelper
 	{
 		private static bool _registered;

@@ -1,5 +1,4 @@
-// Stand-in for the NGUI library: buttons, toggles, sliders, popup lists and scroll views. A click is
-// the OnClick message sent to the clicked object.
+// Stand-in for the NGUI library: buttons, toggles, sliders, popup lists and scroll views.
 using System.Collections.Generic;
 using UnityEngine;
 

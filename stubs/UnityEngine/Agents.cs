@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine: a navigation agent that walks straight, and an animator of bools
-// whose animation events the host registers.
+// Stand-in for the Unity engine: a navigation agent that walks straight, and an animator of bools.
 using System.Collections.Generic;
 
 namespace UnityEngine

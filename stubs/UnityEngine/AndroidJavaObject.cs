@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine's bridge to Java: the class is found by its simple name among the
-// device stand-ins in stubs/Android, and its methods are called by name.
+// Stand-in for the Unity engine's bridge to Java classes, found by simple name in stubs/Android.
 using System;
 
 namespace UnityEngine
