@@ -97,6 +97,7 @@ public class TrapAndWeaponTests : GameTest
 		Assert.Equal(rats, GameData.CurrentLevelData.RatKillCount);
 		Assert.Equal(CommonData.DefaultItemStock - 1, GameData.CommonData.RMPs);
 		Assert.Contains("RMPBlast", MasterAudio.Played);
+		RMP blast = Find<RMP>();
 		Assert.False(HUD.Instance.PauseButton.activeSelf);
 		Run(5.5f);
 		Assert.True(HUD.Instance.PauseButton.activeSelf);
@@ -104,6 +105,10 @@ public class TrapAndWeaponTests : GameTest
 		Run(3f);
 		Assert.NotEmpty(Rats());
 		Assert.All(Rats(), rat => Assert.Equal(RatState.RunToFood, rat.CurrentRatState));
+
+		Find<DevTools>().FakeVictory();
+		Assert.False(blast.Effect.activeSelf);
+		Assert.False(blast.gameObject.activeSelf);
 	}
 
 	[Fact]
