@@ -64,8 +64,9 @@ public class iTween : MonoBehaviour
 		bool done = t >= 1f;
 		if (_kind == "move")
 		{
-			transform.position = Vector3.MoveTowards(transform.position, _path[_next], _speed * Time.deltaTime);
-			if (transform.position.x == _path[_next].x && transform.position.y == _path[_next].y && transform.position.z == _path[_next].z)
+			Vector3 next = Vector3.MoveTowards(transform.position, _path[_next], _speed * Time.deltaTime);
+			transform.position = next;
+			if ((next - _path[_next]).sqrMagnitude == 0f)
 				_next++;
 			done = _next >= _path.Length;
 		}

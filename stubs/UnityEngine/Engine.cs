@@ -12,7 +12,7 @@ namespace UnityEngine
 		internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
 		private static readonly Dictionary<int, KeyValuePair<string, Action>> _scenes = new Dictionary<int, KeyValuePair<string, Action>>();
 		private static readonly List<KeyValuePair<Object, float>> _destroyQueue = new List<KeyValuePair<Object, float>>();
-		private static readonly Dictionary<string, MethodInfo> _methods = new Dictionary<string, MethodInfo>();
+		private static readonly Dictionary<(Type, string, int), MethodInfo> _methods = new Dictionary<(Type, string, int), MethodInfo>();
 		private static bool _building;
 		private static int _pendingLevel = -1;
 		private static float _fixedAccumulator;
@@ -88,7 +88,7 @@ namespace UnityEngine
 				LoadLevel();
 			FrameCount++;
 			Time.frameDelta = FrameTime * Time.timeScale;
-			foreach (Component c in Live(false))
+			foreach (Component c in Live())
 			{
 				Behaviour b = c as Behaviour;
 				if (!c.started && c.awoken && !c.destroyed && (b == null || b.enabled))
@@ -143,7 +143,7 @@ namespace UnityEngine
 			foreach (GameObject go in Objects.ToArray())
 				if (go.transform.parent == null)
 					Activate(go);
-			foreach (Component c in Live(false))
+			foreach (Component c in Live())
 				Call(c, "OnLevelWasLoaded", index);
 		}
 
@@ -156,32 +156,27 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Components of active scene objects; with enabledOnly, disabled behaviours and
-		/// components not yet started are left out.
+		/// Components of active scene objects.
 		/// </summary>
-		private static List<Component> Live(bool enabledOnly)
+		private static List<Component> Live()
 		{
 			List<Component> list = new List<Component>();
 			foreach (GameObject go in Objects)
-			{
-				if (!go.activeInHierarchy)
-					continue;
-				foreach (Component c in go.components)
-				{
-					Behaviour b = c as Behaviour;
-					if (!enabledOnly || (c.started && (b == null || b.enabled)))
-						list.Add(c);
-				}
-			}
+				if (go.activeInHierarchy)
+					list.AddRange(go.components);
 			return list;
 		}
 
+		/// <summary>
+		/// Calls the method on started, enabled components, checked as each call comes, since an
+		/// earlier call may have changed them.
+		/// </summary>
 		private static void Broadcast(string method)
 		{
-			foreach (Component c in Live(true))
+			foreach (Component c in Live())
 			{
 				Behaviour b = c as Behaviour;
-				if (!c.destroyed && c.gameObject.activeInHierarchy && (b == null || b.enabled))
+				if (c.started && !c.destroyed && c.gameObject.activeInHierarchy && (b == null || b.enabled))
 					Call(c, method);
 			}
 		}
@@ -259,32 +254,33 @@ namespace UnityEngine
 			if (obj.destroyed)
 				return;
 			GameObject root = obj as GameObject;
+			Component component = obj as Component;
+			if (component != null)
+			{
+				TearDown(component);
+				component.gameObject.components.Remove(component);
+			}
 			if (root == null)
 			{
-				Component c = obj as Component;
-				if (c != null)
-				{
-					Disable(c);
-					if (c.awoken)
-						Call(c, "OnDestroy");
-					c.gameObject.components.Remove(c);
-				}
 				obj.destroyed = true;
 				return;
 			}
 			foreach (GameObject go in new List<GameObject>(Tree(root)))
 			{
 				foreach (Component c in go.components.ToArray())
-				{
-					Disable(c);
-					if (c.awoken)
-						Call(c, "OnDestroy");
-					c.destroyed = true;
-				}
+					TearDown(c);
 				go.destroyed = true;
 				Objects.Remove(go);
 			}
 			root.transform.SetParent(null);
+		}
+
+		private static void TearDown(Component c)
+		{
+			Disable(c);
+			if (c.awoken)
+				Call(c, "OnDestroy");
+			c.destroyed = true;
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
@@ -362,7 +358,7 @@ namespace UnityEngine
 
 		private static MethodInfo Find(Type type, string method, int argCount)
 		{
-			string key = type.FullName + "." + method + "/" + argCount;
+			(Type, string, int) key = (type, method, argCount);
 			MethodInfo found;
 			if (_methods.TryGetValue(key, out found))
 				return found;

@@ -116,16 +116,15 @@ namespace UnityEngine
 
 		private static bool Overlap(Collider a, Collider b)
 		{
-			SphereCollider sa = a as SphereCollider, sb = b as SphereCollider;
-			if (sa != null || sb != null)
+			SphereCollider s = a as SphereCollider ?? b as SphereCollider;
+			if (s != null)
 			{
-				SphereCollider s = sa ?? sb;
-				Collider other = sa != null ? b : a;
+				Collider other = ReferenceEquals(s, a) ? b : a;
+				SphereCollider otherSphere = other as SphereCollider;
 				Vector3 c = s.Center, lo = other.Min, hi = other.Max;
-				Vector3 closest = new Vector3(Mathf.Clamp(c.x, lo.x, hi.x), Mathf.Clamp(c.y, lo.y, hi.y), Mathf.Clamp(c.z, lo.z, hi.z));
-				float reach = s.radius + (other is SphereCollider ? ((SphereCollider)other).radius : 0f);
-				if (other is SphereCollider)
-					closest = ((SphereCollider)other).Center;
+				Vector3 closest = otherSphere != null ? otherSphere.Center
+				                  : new Vector3(Mathf.Clamp(c.x, lo.x, hi.x), Mathf.Clamp(c.y, lo.y, hi.y), Mathf.Clamp(c.z, lo.z, hi.z));
+				float reach = s.radius + (otherSphere != null ? otherSphere.radius : 0f);
 				return (closest - c).sqrMagnitude <= reach * reach;
 			}
 			Vector3 aLo = a.Min, aHi = a.Max, bLo = b.Min, bHi = b.Max;
