@@ -248,9 +248,9 @@ public static partial class Scenes
 		hud.targetRatsLabel = Label("Target", shown);
 		hud.SpawnNextWaveButtonObject = Make("SpawnNextWave", shown, 0f, false);
 		hud.PauseButton = Button("Pause", shown, hud, "OnPauseButtonClick").gameObject;
-		Button("StoreButton", shown, hud, "OnStoreButtonClicked");
 		Transform tray = Make("WeaponScroll", shown).transform;
 		hud.WeaponScroll = tray.gameObject;
+		Button("StoreButton", tray, hud, "OnStoreButtonClicked");
 		hud.RMPButton = Button("RMP", tray, hud, "OnRMPButtonClick");
 		hud.RMPLabel = Label("Count", hud.RMPButton.transform);
 		hud.MP3Button = Button("MP3", tray, hud, "OnMP3ButtonClick");

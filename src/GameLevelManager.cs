@@ -54,9 +54,11 @@ public class GameLevelManager : MonoBehaviour {
 	#region Unity Methods
 
 		/// <summary>
-		/// The level starts with every food item on the table and the waves after the kill target.
+		/// The level starts with every food item on the table and the waves after the kill target;
+		/// it is recorded as the current level, 1 for Level1 to 30 for Level30.
 		/// </summary>
 		void Start() {
+			GameData.CommonData.CurrentLevel = Application.loadedLevel - (int)Scene.Level1 + 1;
 			_hud = HUD.Instance;
 			_ratWaveManager = RatWaveManager.Instance;
 			_trapManager = TrapManager.Instance;

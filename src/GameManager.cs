@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Kept across scene loads: loads the scenes and records the level being played.
+/// Kept across scene loads: loads the scenes.
 /// </summary>
 public class GameManager : MonoBehaviour {
 
@@ -27,13 +27,7 @@ public class GameManager : MonoBehaviour {
 		DontDestroyOnLoad(gameObject);
 	}
 
-	/// <summary>
-	/// Loads the scene; a level is recorded as the current level, 1 for Level1 to 30 for Level30.
-	/// </summary>
 	public void LoadLevel(Scene scene) {
-		if (scene >= Scene.Level1) {
-			GameData.CommonData.CurrentLevel = scene - Scene.Level1 + 1;
-		}
 		Application.LoadLevel((int)scene);
 	}
 }

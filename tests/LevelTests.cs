@@ -231,5 +231,15 @@ public class LevelTests : GameTest
 		Click("OpenTools");
 		Click("NextScene");
 		Assert.Equal("Level2", Application.loadedLevelName);
+
+		while (Application.loadedLevel != (int)Scene.Level30)
+		{
+			Click("OpenTools");
+			Click("NextScene");
+		}
+		Find<DevTools>().FakeVictory();
+		Run(1.5f);
+		Assert.True(GameOver.Instance.retryButton.isEnabled);
+		Assert.False(GameOver.Instance.playNextLevelButton.isEnabled);
 	}
 }

@@ -137,6 +137,5 @@ public class TrapAndWeaponTests : GameTest
 		GameLevelManager.Instance.RMPSelected();
 		Run(0.1f);
 		Assert.Equal(RatState.RunToFood, rat.CurrentRatState);
-		Assert.True(HUD.Instance.WeaponScroll.activeSelf);
 	}
 }

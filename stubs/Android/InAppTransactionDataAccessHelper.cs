@@ -1,4 +1,4 @@
-// Stand-in for the device's store of in-app transactions: one JSON record kept per order identifier.
+// Stand-in for the device's store of in-app transactions: every JSON record given is kept, in order.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -6,12 +6,12 @@ namespace Android
 {
 	public class InAppTransactionDataAccessHelper
 	{
-		private static readonly Dictionary<string, string> _records = new Dictionary<string, string>();
+		private static readonly List<string> _records = new List<string>();
 
-		public void saveInAppTransaction(string json) { _records[(string)JsonNode.Parse(json)["orderIdentifier"]] = json; }
+		public void saveInAppTransaction(string json) { _records.Add(json); }
 
-		public string getAllInAppTransactions() { return "[" + string.Join(",", _records.Values) + "]"; }
+		public string getAllInAppTransactions() { return "[" + string.Join(",", _records) + "]"; }
 
-		public bool transactionExistsInDb(string orderIdentifier) { return _records.ContainsKey(orderIdentifier); }
+		public bool transactionExistsInDb(string orderIdentifier) { return _records.Exists(json => (string)JsonNode.Parse(json)["orderIdentifier"] == orderIdentifier); }
 	}
 }
