@@ -31,7 +31,7 @@ public class DevTools : MonoBehaviour
 
 	public void Update()
 	{
-		if (showStats)
+		if (showStats && Time.deltaTime > 0)
 		{
 			UpdateStats();
 		}

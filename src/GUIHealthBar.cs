@@ -22,7 +22,7 @@ public class GUIHealthBar : MonoBehaviour
 		
 		
 		//RAYCASTING
-		Ray ray = new Ray(Camera.main.transform.position, transform.forward);
+		Ray ray = new Ray(Camera.main.transform.position, transform.position - Camera.main.transform.position);
 
 		RaycastHit hit;
 		
@@ -31,9 +31,9 @@ public class GUIHealthBar : MonoBehaviour
 		float distance = Vector3.Distance(Camera.main.transform.position, this.transform.position);
 		
 		
-		// The bar is drawn only when nothing lies between the camera and the object within their
-		// distance.
-		if (!Physics.Raycast(ray, out hit, distance))
+		// The bar is drawn only when nothing but the object itself lies between the camera and the
+		// object within their distance.
+		if (!Physics.Raycast(ray, out hit, distance) || hit.transform == transform)
 		{
 			GUI.color = ForgroundColour;
 			// Scrollbar of 0..100 used as a bar; CurrentHealth outside that range is clamped by

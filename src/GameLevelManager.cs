@@ -185,11 +185,10 @@ public class GameLevelManager : MonoBehaviour {
 		}
 
 		/// <summary>
-		/// ResumeWave also moves the waves on when the last rats died while the level waited.
+		/// GameResumed also moves the waves on when the last rats died while the level waited.
 		/// </summary>
 		private void ResumeRats() {
 			_ratWaveManager.GameResumed();
-			_ratWaveManager.ResumeWave();
 		}
 
 		/// <summary>

@@ -89,7 +89,7 @@ public class HUD : MonoBehaviour
 		_totalFoodCount = totalFoodCount;
 
 		// initialized target , possible rats killed count and progress bar values.
-		ratsKilled = _gameLevelManager.levelInfo.minRatsKillCount;
+		ratsKilled = 0;
 		targetKills = _gameLevelManager.levelInfo.minRatsKillCount;
 		targetRatsLabel.text = "/ " + targetKills.ToString ();
 
@@ -116,9 +116,9 @@ public class HUD : MonoBehaviour
 		foodRemainingProgress.value = (float)GameData.CurrentLevelData.FoodRemCount / (float)_totalFoodCount;
 
 		// The label is refreshed and pulsed only when the kill count differs from ratsKilled and
-		// is above zero. Because ratsKilled is not updated here, every later call replays the
-		// tweens.
+		// is above zero.
 		if (ratsKilled != GameData.CurrentLevelData.RatKillCount) {
+			ratsKilled = GameData.CurrentLevelData.RatKillCount;
 			if (GameData.CurrentLevelData.RatKillCount != 0) {
 				ratsKilledCountLabel.text = GameData.CurrentLevelData.RatKillCount.ToString ();
 				killCountTween.ResetToBeginning ();

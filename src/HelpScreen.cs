@@ -82,6 +82,7 @@ public class HelpScreen : MonoBehaviour {
 			_helpPagesCount = Pages.Length;
 		}
 		void Awake() {
+			_helpPagesCount = Pages.Length;
 			Show();
 		}
 		void OnEnable() {

@@ -63,13 +63,13 @@ public class LevelSelector : MonoBehaviour {
 				}
 			}
 			else {
-				_canLoadTheScene = true;
-				LokedSprite.gameObject.SetActive(false);
-				UnLockedSprite.gameObject.SetActive(true);
-				Label.gameObject.SetActive(true);
-				Star[0].gameObject.SetActive(true);
-				Star[1].gameObject.SetActive(true);
-				Star[2].gameObject.SetActive(true);
+				_canLoadTheScene = false;
+				LokedSprite.gameObject.SetActive(true);
+				UnLockedSprite.gameObject.SetActive(false);
+				Label.gameObject.SetActive(false);
+				Star[0].gameObject.SetActive(false);
+				Star[1].gameObject.SetActive(false);
+				Star[2].gameObject.SetActive(false);
 				for (int i = 0; i < numStarAchived; i++) {
 					Star[i].spriteName = "Level_Progression_StarAchived";
 				}	

@@ -107,7 +107,7 @@ public class MainMenuManager : MonoBehaviour {
 			}
 	
 			private void HandleLevelSelected (object sender, LevelSelectedEventArgs e) {
-				_gameManager.LoadLevel(e.SelectedLevel);
+				LoadLeavel(e.SelectedLevel);
 	
 			}
 			

@@ -75,10 +75,12 @@ public class NotificationsManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Closes the notice early and resets state, so a new Show is accepted.
+	/// Closes the notice early and resets state, so a new Show is accepted; its pending auto-hide is
+	/// stopped.
 	/// </summary>
 	public void HideNotification() {
 		if (IsDisplaying) {
+			StopAllCoroutines();
 			CoinsSprite.gameObject.SetActive(false);
 			WeaponsSprite.gameObject.SetActive(false);
 
@@ -90,8 +92,7 @@ public class NotificationsManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Auto-hides after DisplayDuration seconds (3 by default). It does not stop when
-	/// HideNotification runs first.
+	/// Auto-hides after DisplayDuration seconds (3 by default), unless HideNotification runs first.
 	/// </summary>
 	IEnumerator HideNotificationScreen() {
 		yield return new WaitForSeconds(DisplayDuration);

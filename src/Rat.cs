@@ -645,8 +645,9 @@ public class Rat : MonoBehaviour
     }
     
     /// <summary>
-    /// Waits delay seconds after stopping the agent, then switches to the reaction state. Only
-    /// None, RunToFood, Grab, RunAway or Turn are saved as the action to resume.
+    /// Waits delay seconds after stopping the agent, then switches to the reaction state unless an
+    /// RMP or MP3 reaction began meanwhile. Only None, RunToFood, Grab, RunAway or Turn are saved as
+    /// the action to resume.
     /// </summary>
     IEnumerator React(RatState desiredState, float delay)
     {
@@ -657,7 +658,7 @@ public class Rat : MonoBehaviour
         NavAgent.Stop(true);
         yield return new WaitForSeconds(delay);
         
-        if(this != null)
+        if(this != null && _currentState != RatState.ReactOnRMP && _currentState != RatState.ReactOnMP3)
         {
             if(_currentState == RatState.None || 
                _currentState == RatState.RunToFood ||
@@ -685,14 +686,15 @@ public class Rat : MonoBehaviour
     }
     
     /// <summary>
-    /// Sets the Death state and records the kill. The repeat kill guard here is the _currentState
-    /// check in the public callers.
+    /// Sets the Death state and records the kill once; _isDead keeps a later delayed kill from
+    /// counting it again.
     /// </summary>
     private void Dead()
     {
 		if (_isDead) {
 			return;
 		}
+        _isDead = true;
         NavAgent.Stop(true);
         NavAgent.acceleration  = 0;
         NavAgent.angularSpeed  = 0;            
@@ -707,6 +709,7 @@ public class Rat : MonoBehaviour
         if (_isDead) {
 			return;
 		}
+        _isDead = true;
         NavAgent.Stop(true);            
         _prevState = _currentState;
         _currentState = RatState.ReactOnSpringTrap;            
@@ -723,7 +726,8 @@ public class Rat : MonoBehaviour
         _prevState    = _currentState;       
         _currentState = RatState.ReactOnGlueTrap;            
         UpdateAnimation();
-        _ratSpawner.UpdateRatKillCount(LatestDamage);
+        if(_damage >= DamageFactor)
+            _ratSpawner.UpdateRatKillCount(LatestDamage);
     }
 
     /// <summary>

@@ -47,8 +47,9 @@ public class RatVfxPlayer : MonoBehaviour {
 			
 			// Material makes a per-renderer copy, so the tint affects only this rat.
 			RatRenderer.material.color = tapIndicateColor;
-			// Overlapping hits each start a reset, so the first reset can clear a later tint
-			// early.
+			// A new hit stops the earlier reset, so the tint lasts highlightDuration from the
+			// latest hit.
+			StopAllCoroutines ();
 			StartCoroutine (ResetAfterDelay ());
 		}
 	}
@@ -61,6 +62,7 @@ public class RatVfxPlayer : MonoBehaviour {
         effectInstance.transform.parent = Target;
 
         RatRenderer.material.color = swipeIndicateColor;
+		StopAllCoroutines ();
 		StartCoroutine (ResetAfterDelay ());
 	}
 
@@ -73,6 +75,7 @@ public class RatVfxPlayer : MonoBehaviour {
             effectInstance.transform.parent = Target;
 			
 			RatRenderer.material.color = trapIndicateColor;
+			StopAllCoroutines ();
 			StartCoroutine (ResetAfterDelay ());
 		}
 	}
@@ -88,6 +91,7 @@ public class RatVfxPlayer : MonoBehaviour {
             effectInstance.transform.parent = Target;
 			
 			RatRenderer.material.color = frozenIndicateColor;
+			StopAllCoroutines ();
 			StartCoroutine (ResetAfterDelay ());
 		}
 	}

@@ -137,8 +137,7 @@ public class RatWaveGenerator : MonoBehaviour
 }
 
 /// <summary>
-/// Sorts objects by distance from startPoint, nearest first; equal distances return 1 and never 0,
-/// so the result is not a strict ordering.
+/// Sorts objects by distance from startPoint, nearest first; equal distances compare as 0.
 /// </summary>
 public class GameObjectComparer : IComparer<GameObject>
 {
@@ -148,9 +147,9 @@ public class GameObjectComparer : IComparer<GameObject>
         float f = Vector3.Distance(startPoint.position, target1.transform.position);
         float s = Vector3.Distance(startPoint.position, target2.transform.position);
 
-        if (f >= s)
+        if (f > s)
             return 1;
-        return -1;
+        return f < s ? -1 : 0;
     }
 }
 
@@ -167,9 +166,9 @@ public class TransformComparer : IComparer<Transform>
         float f = Vector3.Distance(startPoint.position, target1.position);
         float s = Vector3.Distance(startPoint.position, target2.position);
 
-        if(f >= s)
+        if(f > s)
             return 1;
-        return -1;
+        return f < s ? -1 : 0;
     }
 }
 

@@ -453,7 +453,8 @@ public class RatWaveManager : MonoBehaviour
 
 		int TheRand=0;
 		// Index 0 means no previous start point. Indices are 1-based because counter starts at 1.
-		if (PreviousStartPointIndex != 0)
+		// With a single spawn point there is no other index to draw, so it is used again.
+		if (PreviousStartPointIndex != 0 && SpawnPointList.Count > 1)
 		{
 			// When the allowed range is the single index used last time, it is widened to every
 			// spawn point so the loop below can draw a different index.
@@ -726,11 +727,11 @@ public class RatWaveManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Called when the game is resumed.
+	/// Called when the game is resumed; the waves move on as in ResumeWave.
 	/// </summary>
 	public void GameResumed()
 	{
-		waveStatus = previousWaveStatus;
+		ResumeWave();
 
 		foreach(Transform TempTransform in gameObject.transform)
 		{

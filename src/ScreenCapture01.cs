@@ -2,7 +2,8 @@ using UnityEngine;
 using System.IO;
 
 /// <summary>
-/// Saves a camera render at a fixed size to a numbered PNG when "k" is pressed.
+/// Saves a camera render at a fixed size to a numbered PNG when "k" is pressed or TakeHiResShot is
+/// called.
 /// </summary>
 public class ScreenCapture01 : MonoBehaviour {
 	private bool takeHiResShot = false;
@@ -50,7 +51,7 @@ public class ScreenCapture01 : MonoBehaviour {
 	
 	private void LateUpdate(){
 
-		if (Input.GetKeyDown("k")){
+		if (Input.GetKeyDown("k") || takeHiResShot){
 
 			fileName = capturePath + screenShotName + "_" + counter.ToString() + "_" + shotNameSuffix;
 
@@ -76,6 +77,8 @@ public class ScreenCapture01 : MonoBehaviour {
 			
 			byte[] bytes = screenShot.EncodeToPNG();
 			
+			Destroy(screenShot);
+
 			File.WriteAllBytes(fileName, bytes);
 			
 			Debug.Log(fileName);

@@ -57,7 +57,7 @@ public class ScreenCapture02 : MonoBehaviour {
 
 		// captureKey is a key name string; it must be set in the inspector, since GetKeyDown
 		// rejects an empty or unknown name.
-		if (Input.GetKeyDown(captureKey)){
+		if (Input.GetKeyDown(captureKey) || takeHiResShot){
 
 			fileName = capturePath + screenShotName + "_" + counter.ToString() + "_" + shotNameSuffix;
 
@@ -82,6 +82,8 @@ public class ScreenCapture02 : MonoBehaviour {
 			
 			byte[] bytes = screenShot.EncodeToPNG();
 			
+			Destroy(screenShot);
+
 			File.WriteAllBytes(fileName, bytes);
 			
 			Debug.Log(fileName);

@@ -106,7 +106,11 @@ public class WeaponManager : MonoBehaviour {
 			_mp3PlayerGameObject.SetActive(false);
 		}
 
-		// This also cancels an RMPComplete still waiting out afterEffectDelay.
+		// The shake and the MP3 countdown end here, so Update reports no completion for them; this
+		// also cancels an RMPComplete still waiting out afterEffectDelay.
+		_shake = 0f;
+		camTransform.localPosition = _originalPos;
+		_mp3Duration = 0;
 		StopAllCoroutines ();
 	}
 

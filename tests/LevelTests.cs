@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -12,6 +16,7 @@ public class LevelTests : GameTest
 		Assert.Equal("/ 6", hud.targetRatsLabel.text);
 		PlayToTheEnd();
 		Assert.Equal(6, GameData.CurrentLevelData.RatKillCount);
+		Assert.Equal("6", hud.ratsKilledCountLabel.text);
 		Assert.False(hud.HUDComponent.activeSelf);
 		Assert.Equal("Level Completed", GameOver.Instance.levelCompleteLabel.text);
 		Assert.Empty(Rats());
@@ -195,6 +200,23 @@ public class LevelTests : GameTest
 		Click("Resume");
 		Run(1.5f);
 		Assert.NotEmpty(Rats());
+	}
+
+	[Fact]
+	public void WavesFromASingleEntryPointGoOn()
+	{
+		StartMenu();
+		GameManager.Instance.LoadLevel(Scene.Level1);
+		Run(0.05f);
+		RatWaveGenerator generator = Find<RatWaveGenerator>();
+		generator.EntryPointList.RemoveRange(1, generator.EntryPointList.Count - 1);
+		FieldInfo spawnPoints = typeof(RatWaveManager).GetField("SpawnPointList", BindingFlags.NonPublic | BindingFlags.Instance);
+		((List<SpawnPoint>)spawnPoints.GetValue(RatWaveManager.Instance)).RemoveRange(1, 3);
+		foreach (WavePattern pattern in generator.WavePatternList)
+			foreach (Wave wave in pattern.WaveInfo)
+				wave.StartPointRangeTo = 1f;
+		Assert.True(Task.Run(() => Run(6f)).Wait(TimeSpan.FromSeconds(60)), "the waves froze");
+		Assert.True(Rats().Count > 1);
 	}
 
 	[Fact]

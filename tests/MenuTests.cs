@@ -43,6 +43,13 @@ public class MenuTests : GameTest
 	[Fact]
 	public void ChoosingALevelGoesThroughAnAdAndLoadsIt()
 	{
+		StartMenu();
+		Click(MainMenuManager.Instance.PlayBtn);
+		Click("Level2");
+		Assert.Equal((int)Scene.HousePanning, Application.loadedLevel);
+		Assert.True(GameObject.Find("Level2").GetComponent<LevelSelector>().LokedSprite.gameObject.activeSelf);
+
+		GameData.SaveLevelResult(0, 100, Rating.OneStar);
 		int ads = Advertisement.Shown.Count;
 		StartLevel(2);
 		Assert.Equal("pictureZone", Advertisement.Shown[ads]);

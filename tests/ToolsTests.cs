@@ -138,6 +138,11 @@ public class ToolsTests : GameTest
 		Assert.Equal(screen.x - 55f, GUI.Scrollbars[0].position.x);
 		Assert.Equal(100f, GUI.Scrollbars[0].size);
 		Assert.Equal(Color.red, GUI.Scrollbars[0].color);
+		GameObject cover = new GameObject("Cover");
+		cover.transform.position = (Camera.main.transform.position + rat.transform.position) / 2f;
+		cover.AddComponent<BoxCollider>();
+		Run(0.05f);
+		Assert.Equal(Rats().Count - 1, GUI.Scrollbars.Count);
 
 		Engine.Selection = RatWaveManager.Instance.gameObject;
 		Run(0.1f);

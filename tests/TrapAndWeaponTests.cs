@@ -92,6 +92,7 @@ public class TrapAndWeaponTests : GameTest
 		FirstRat();
 		Run(1.5f);
 		int rats = Rats().Count;
+		Player.Tap(Rats()[0].transform.position);
 		Click(HUD.Instance.RMPButton);
 		Assert.All(Rats(), rat => Assert.Equal(RatState.ReactOnRMP, rat.CurrentRatState));
 		Assert.Equal(rats, GameData.CurrentLevelData.RatKillCount);
@@ -124,6 +125,29 @@ public class TrapAndWeaponTests : GameTest
 		Assert.Equal(CommonData.DefaultItemStock - 1, GameData.CommonData.MP3s);
 		Run(4f);
 		Assert.True(rat == null);
+
+		Click(HUD.Instance.RMPButton);
+		GameLevelManager.Instance.MP3Selected();
+		Find<DevTools>().FakeVictory();
+		Run(0.05f);
+		Assert.Equal(new Vector3(0f, 20f, 0f), Camera.main.transform.position);
+		Run(6f);
+		Assert.False(HUD.Instance.PauseButton.activeSelf);
+	}
+
+	[Fact]
+	public void AGlueTrapTooWeakToKillLetsTheRatGoOn()
+	{
+		StartLevel();
+		TrapManager.Instance.GlueTrap.GetComponent<GlueTrap>().DamageFactor = 50f;
+		Rat rat = FirstRat();
+		PlaceInPath(HUD.Instance.GlueTrapButton, rat);
+		for (int i = 0; i < 100 && rat.CurrentRatState != RatState.ReactOnGlueTrap; i++)
+			Run(0.1f);
+		Assert.Equal(RatState.ReactOnGlueTrap, rat.CurrentRatState);
+		Run(1.2f);
+		Assert.Equal(RatState.RunToFood, rat.CurrentRatState);
+		Assert.Equal(0, GameData.CurrentLevelData.RatKillCount);
 	}
 
 	[Fact]
