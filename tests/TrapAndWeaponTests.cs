@@ -92,7 +92,6 @@ public class TrapAndWeaponTests : GameTest
 		FirstRat();
 		Run(1.5f);
 		int rats = Rats().Count;
-		Player.Tap(Rats()[0].transform.position);
 		Click(HUD.Instance.RMPButton);
 		Assert.All(Rats(), rat => Assert.Equal(RatState.ReactOnRMP, rat.CurrentRatState));
 		Assert.Equal(rats, GameData.CurrentLevelData.RatKillCount);
