@@ -271,7 +271,7 @@ public class HUD : MonoBehaviour
 	{
 	}
 
-	IEnumerator DeaAtivateWeaponsRoll (float delayValue)
+	IEnumerator DeactivateWeaponsRoll (float delayValue)
 	{
 		yield return new WaitForSeconds (delayValue);
 		WeaponScroll.SetActive (false);

@@ -83,7 +83,7 @@ public class MainMenuManager : MonoBehaviour {
 			/// Handlers are removed before loading so the progression screen no longer calls into
 			/// this menu afterwards.
 			/// </summary>
-			public void LoadLeavel (Scene scene) {
+			public void LoadLevel (Scene scene) {
 				LevelProgressionScreen.LevelSelected -= HandleLevelSelected;
 				LevelProgressionScreen.BackSelected -= HandleBackSelected;
 				_gameManager.LoadLevel(scene);
@@ -107,7 +107,7 @@ public class MainMenuManager : MonoBehaviour {
 			}
 	
 			private void HandleLevelSelected (object sender, LevelSelectedEventArgs e) {
-				LoadLeavel(e.SelectedLevel);
+				LoadLevel(e.SelectedLevel);
 	
 			}
 			
@@ -144,13 +144,13 @@ public class MainMenuManager : MonoBehaviour {
 			public void OnPlayIntroButtonClick () {
 				DisableHomeScreenColliders();
 				Handheld.PlayFullScreenMovie("RogueratsVideo.mp4", Color.black, FullScreenMovieControlMode.CancelOnInput, FullScreenMovieScalingMode.Fill);
-				StartCoroutine(EnableHomeScree(0.2f));
+				StartCoroutine(EnableHomeScreen(0.2f));
 			}
 	
 			/// <summary>
 			/// Re-enables the home buttons after a short delay rather than straight away.
 			/// </summary>
-			private System.Collections.IEnumerator EnableHomeScree(float delay) {
+			private System.Collections.IEnumerator EnableHomeScreen(float delay) {
 				yield return new WaitForSeconds(delay);
 				EnableHomeScreenColliders();
 			}

@@ -790,7 +790,7 @@ public class Rat : MonoBehaviour
         if(RatType == RatType.HoodRat)
         {
             NavAgent.SetDestination(SpawnPoint);
-            ResumeNAvMeshAgent();
+            ResumeNavMeshAgent();
             // A HoodRat creeps toward spawn at 5% speed, for example 4 becomes 0.2.
             NavAgent.speed         = NavAgent.speed * 0.05f;
         }
@@ -815,7 +815,7 @@ public class Rat : MonoBehaviour
         RatAnimator.SetBool(RatState.ReactOnMP3.ToString(), false);
         RatAnimator.SetBool(RatState.Grab.ToString(), false);
         RatAnimator.SetBool(_currentState.ToString(), true);
-        ResumeNAvMeshAgent();
+        ResumeNavMeshAgent();
         NavAgent.SetDestination(Target.transform.position);
     }
 
@@ -859,7 +859,7 @@ public class Rat : MonoBehaviour
         NavAgent.angularSpeed = 0;
     }
 
-    public void ResumeNAvMeshAgent()
+    public void ResumeNavMeshAgent()
     {
         NavAgent.Resume();
         NavAgent.speed         = Speed;

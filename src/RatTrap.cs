@@ -75,7 +75,7 @@ public class RatTrap : MonoBehaviour {
 	#endregion
 	
 
-	#region Trao methods
+	#region Trap methods
 	//Implemented by respective trap scripts
 	protected virtual void TrapActivationComplete() {}
 

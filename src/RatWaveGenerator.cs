@@ -144,12 +144,12 @@ public class GameObjectComparer : IComparer<GameObject>
     public Transform startPoint;
     public int Compare(GameObject target1, GameObject target2)
     {
-        float f = Vector3.Distance(startPoint.position, target1.transform.position);
-        float s = Vector3.Distance(startPoint.position, target2.transform.position);
+        float firstDistance = Vector3.Distance(startPoint.position, target1.transform.position);
+        float secondDistance = Vector3.Distance(startPoint.position, target2.transform.position);
 
-        if (f > s)
+        if (firstDistance > secondDistance)
             return 1;
-        return f < s ? -1 : 0;
+        return firstDistance < secondDistance ? -1 : 0;
     }
 }
 
@@ -163,12 +163,12 @@ public class TransformComparer : IComparer<Transform>
     public Transform startPoint;
     public int Compare(Transform target1, Transform target2)
     {
-        float f = Vector3.Distance(startPoint.position, target1.position);
-        float s = Vector3.Distance(startPoint.position, target2.position);
+        float firstDistance = Vector3.Distance(startPoint.position, target1.position);
+        float secondDistance = Vector3.Distance(startPoint.position, target2.position);
 
-        if(f > s)
+        if(firstDistance > secondDistance)
             return 1;
-        return f < s ? -1 : 0;
+        return firstDistance < secondDistance ? -1 : 0;
     }
 }
 

@@ -334,58 +334,58 @@ public class RatWaveManager : MonoBehaviour
 		switch(RatValueSum)
 		{
 		case 63:
-			int[] RatValue000001 = {1,2,4,8,16,32};
-			RatValueMixed = RatValue000001[Random.Range(0,RatValue000001.Length)];
+			int[] RatValue111111 = {1,2,4,8,16,32};
+			RatValueMixed = RatValue111111[Random.Range(0,RatValue111111.Length)];
 			break;
 		case 31:
-			int[] RatValue000011 = {1,2,4,8,16};
-			RatValueMixed = RatValue000011[Random.Range(0,RatValue000011.Length)];
+			int[] RatValue011111 = {1,2,4,8,16};
+			RatValueMixed = RatValue011111[Random.Range(0,RatValue011111.Length)];
 			break;
 		case 15:
-			int[] RatValue000111 = {1,2,4,8};
-			RatValueMixed = RatValue000111[Random.Range(0,RatValue000111.Length)];
-			break;
-		case 7:
-			int[] RatValue001111 = {1,2,4};
+			int[] RatValue001111 = {1,2,4,8};
 			RatValueMixed = RatValue001111[Random.Range(0,RatValue001111.Length)];
 			break;
+		case 7:
+			int[] RatValue000111 = {1,2,4};
+			RatValueMixed = RatValue000111[Random.Range(0,RatValue000111.Length)];
+			break;
 		case 3:
-			int[] RatValue011111 = {1,2};
-			RatValueMixed = RatValue011111[Random.Range(0,RatValue011111.Length)];
+			int[] RatValue000011 = {1,2};
+			RatValueMixed = RatValue000011[Random.Range(0,RatValue000011.Length)];
 			break;
 		case 1:
 			RatValueMixed = 1;
 			break;
 		case 62:
-			int[] RatValue000010 = {2,4,8,16,32};
-			RatValueMixed = RatValue000010[Random.Range(0,RatValue000010.Length)];
+			int[] RatValue111110 = {2,4,8,16,32};
+			RatValueMixed = RatValue111110[Random.Range(0,RatValue111110.Length)];
 			break;
 		case 30:
-			int[] RatValue000110 = {2,4,8,16};
-			RatValueMixed = RatValue000110[Random.Range(0,RatValue000110.Length)];
+			int[] RatValue011110 = {2,4,8,16};
+			RatValueMixed = RatValue011110[Random.Range(0,RatValue011110.Length)];
 			break;
 		case 14:
 			int[] RatValue001110 = {2,4,8};
 			RatValueMixed = RatValue001110[Random.Range(0,RatValue001110.Length)];
 			break;
 		case 6:
-			int[] RatValue011110 = {2,4};
-			RatValueMixed = RatValue011110[Random.Range(0,RatValue011110.Length)];
+			int[] RatValue000110 = {2,4};
+			RatValueMixed = RatValue000110[Random.Range(0,RatValue000110.Length)];
 			break;
 		case 2:
 			RatValueMixed = 2;
 			break;
 		case 60:
-			int[] RatValue000100 = {4,8,16,32};
-			RatValueMixed = RatValue000100[Random.Range(0,RatValue000100.Length)];
+			int[] RatValue111100 = {4,8,16,32};
+			RatValueMixed = RatValue111100[Random.Range(0,RatValue111100.Length)];
 			break;
 		case 28:
-			int[] RatValue001100 = {4,8,16};
-			RatValueMixed = RatValue001100[Random.Range(0,RatValue001100.Length)];
+			int[] RatValue011100 = {4,8,16};
+			RatValueMixed = RatValue011100[Random.Range(0,RatValue011100.Length)];
 			break;
 		case 12:
-			int[] RatValue001000 = {4,8};
-			RatValueMixed = RatValue001000[Random.Range(0,RatValue001000.Length)];
+			int[] RatValue001100 = {4,8};
+			RatValueMixed = RatValue001100[Random.Range(0,RatValue001100.Length)];
 			break;
 		case 4:
 			RatValueMixed = 4;
