@@ -53,9 +53,7 @@ public class DevTools : MonoBehaviour
 			// display one fractional digit (F1 format)
 			float fps = accum/frames;
 			frameRate = fps;
-			string format = string.Format("{0:F1}", fps);
-
-			FPSLabel.text = format;
+			FPSLabel.text = string.Format("{0:F1}", fps);
 
 			// Below 10 shows red, 10 up to 30 yellow, 30 and above green.
 			if(fps < 10)

@@ -76,8 +76,7 @@ public class FireCracker : RatTrap
                         food.isTargeted   = false;
 
                         rat.Target        = gameObject;
-                        var foodComponenet = GetComponent<Food>();
-                        foodComponenet.isTargeted = true;                   
+                        GetComponent<Food>().isTargeted = true;                   
                         rat.GetComponent<Collider>().enabled = false;
                     }
                 }                
@@ -97,7 +96,7 @@ public class FireCracker : RatTrap
         Spark.SetActive(false);
         FireCrackerExplotion.transform.position = expotionPoint;
         FireCrackerExplotion.SetActive(true);
-        MasterAudio.PlaySound(ExplosionSound.name.ToString());
+        MasterAudio.PlaySound(ExplosionSound.name);
     }
 
     private void DestroyRat()

@@ -16,7 +16,7 @@ public class GUIHealthBar : MonoBehaviour
 	
 	void OnGUI()
 	{
-		worldPosition = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+		worldPosition = transform.position;
 
 		screenPosition = Camera.main.WorldToScreenPoint(worldPosition);
 		
@@ -25,8 +25,6 @@ public class GUIHealthBar : MonoBehaviour
 		Ray ray = new Ray(Camera.main.transform.position, transform.position - Camera.main.transform.position);
 
 		RaycastHit hit;
-		
-		Vector3 forward = transform.TransformDirection(Vector3.forward);
 		
 		float distance = Vector3.Distance(Camera.main.transform.position, this.transform.position);
 		

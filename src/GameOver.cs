@@ -163,7 +163,7 @@ public class GameOver : MonoBehaviour
 			// name.
 			if (GameFailClip != null)
 			{
-				MasterAudio.PlaySound (GameFailClip.name.ToString());
+				MasterAudio.PlaySound (GameFailClip.name);
 			}
 
 			// Disable next level button.
@@ -183,7 +183,7 @@ public class GameOver : MonoBehaviour
 			
 			if (GameWinClip != null)
 			{
-				MasterAudio.PlaySound (GameWinClip.name.ToString());
+				MasterAudio.PlaySound (GameWinClip.name);
 			}
 
 			// Only the first star is activated here. The quit, retry and next buttons stay

@@ -113,7 +113,7 @@ public class HUD : MonoBehaviour
 	{
 
 		// compute the progress value based on the remaining food and the total food count
-		foodRemainingProgress.value = (float)GameData.CurrentLevelData.FoodRemCount / (float)_totalFoodCount;
+		foodRemainingProgress.value = (float)GameData.CurrentLevelData.FoodRemCount / _totalFoodCount;
 
 		// The label is refreshed and pulsed only when the kill count differs from ratsKilled and
 		// is above zero.

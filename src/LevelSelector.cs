@@ -44,7 +44,6 @@ public class LevelSelector : MonoBehaviour {
 			_levelProgressionScreen = LevelProgressionScreen.Instance;
 			gameObject.GetComponent<BoxCollider>().size = new Vector3(UnLockedSprite.width, UnLockedSprite.height, 1);
 			
-			int highScore = GameData.GetLevelScore(LevelIndex);
 			Rating previouStar = GameData.GetPreviousLevelStar(LevelIndex);
 			// The rating is cast to a star count used as a loop bound over Star. It must not
 			// exceed Star.Length, which the code below expects to be at least 3.

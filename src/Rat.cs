@@ -109,7 +109,7 @@ public class Rat : MonoBehaviour
         _gameSettings          = GameSettings.Instance;
         _ratSpawner            = RatWaveManager.Instance;
         RunToFood();
-        MasterAudio.PlaySound3DAtTransform(SpawnClip.name.ToString(), gameObject.transform);
+        MasterAudio.PlaySound3DAtTransform(SpawnClip.name, gameObject.transform);
         _isRunning             = true;
         _ratVfxPlayer          = GetComponent<RatVfxPlayer>();
         _mp3ReactTime          = 0;
@@ -149,7 +149,7 @@ public class Rat : MonoBehaviour
             {
                 if(_currentState == RatState.ReactOnTap)
                     return;
-                MasterAudio.PlaySound3DAtTransform(TapClip.name.ToString(), gameObject.transform);
+                MasterAudio.PlaySound3DAtTransform(TapClip.name, gameObject.transform);
                 
                 _ratVfxPlayer.PlayRatHitVfx();
                 CheckDamageAndUpdateState(damageFactor, RatState.ReactOnTap, delay);
@@ -203,7 +203,7 @@ public class Rat : MonoBehaviour
                 return;
             
             _ratVfxPlayer.PlayRatSwipeVfx();
-            MasterAudio.PlaySound3DAtTransform(TapClip.name.ToString(), gameObject.transform);
+            MasterAudio.PlaySound3DAtTransform(TapClip.name, gameObject.transform);
             
             CheckDamageAndUpdateState(damageFactor, RatState.ReactOnSimpleDeath, delay);
 
@@ -232,7 +232,7 @@ public class Rat : MonoBehaviour
         }
         else
         {
-            MasterAudio.PlaySound3DAtTransform(TapClip.name.ToString(), gameObject.transform);
+            MasterAudio.PlaySound3DAtTransform(TapClip.name, gameObject.transform);
             _ratVfxPlayer.PlayRatHitVfx();
             CheckDamageAndUpdateState(damageFactor, RatState.ReactOnTap, delay);
         }                                                  
@@ -555,7 +555,7 @@ public class Rat : MonoBehaviour
         _currentState = RatState.Grab;
         UpdateAnimation();
 
-        MasterAudio.PlaySound3DAtTransform(GrabingFoodClip.name.ToString(), gameObject.transform);
+        MasterAudio.PlaySound3DAtTransform(GrabingFoodClip.name, gameObject.transform);
 
         NavAgent.Stop(true);
         NavAgent.acceleration  = 0;
@@ -804,7 +804,7 @@ public class Rat : MonoBehaviour
     /// </summary>
     private void ResetMP3Actions()
     {
-        _direction           = (Target.gameObject.transform.position - transform.position).normalized;
+        _direction           = (Target.transform.position - transform.position).normalized;
         _lookRotation        = Quaternion.LookRotation(_direction);
 
         _ratReachedFood   = false;

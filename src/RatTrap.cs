@@ -124,7 +124,7 @@ public class RatTrap : MonoBehaviour {
 	{
 		// Master Audio looks the sound up by the clip's name, so TrapClip must be set and its name
 		// must match a sound entry.
-		MasterAudio.PlaySound3DAtTransform(TrapClip.name.ToString(), gameObject.transform);
+		MasterAudio.PlaySound3DAtTransform(TrapClip.name, gameObject.transform);
 	}
 	#endregion
 	

@@ -39,8 +39,7 @@ public class WavePattern {
     {
         WaveInfo = new List<Wave>();
 
-        Wave wave = new Wave();
-        WaveInfo.Add(wave);
+        WaveInfo.Add(new Wave());
     }
 }
 

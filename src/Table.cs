@@ -26,7 +26,7 @@ public class Table : MonoBehaviour
 	{
 		if (TapClip != null)
 		{
-			MasterAudio.PlaySound(TapClip.name.ToString());
+			MasterAudio.PlaySound(TapClip.name);
 		}
 	}
 	
