@@ -71,9 +71,8 @@ public class LevelProgressionScreen : MonoBehaviour
     public void LevelSelectedAtIndex(int indexValue)
     {
         // Level index 0 maps to scene 3, index 1 to scene 4, and so on.
-        Scene s = (Scene)(indexValue + 3);
         // One args object is reused for every selection.
-        levelSelectedEventArgs.SelectedLevel = s;
+        levelSelectedEventArgs.SelectedLevel = Scene.Level1 + indexValue;
         // Indices 0, 5, 10 and so on try the first ad placement, then "pictureZone", and otherwise
         // start at once. The level starts from the ad callback whatever the result.
         if (indexValue % 5 == 0 && Advertisement.isReady(UnityAdID_Android))

@@ -104,7 +104,7 @@ public class PauseScreen : MonoBehaviour {
 	}
 
 	public void GoToMainMenu(){
-		Application.LoadLevel (1);
+		Application.LoadLevel ((int)Scene.HousePanning);
 	}
 
 	void MessageDialogController_DialogDismissed (object sender, DialogDismissedEventArgs e)
